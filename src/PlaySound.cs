@@ -1,0 +1,50 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Adds its own AudioSource. PlayAudio picks a random clip with pitch varied by up to 5 percent and
+/// ignores a null or empty list.
+/// </summary>
+public class PlaySound : MonoBehaviour
+{
+    private AudioSource _source;
+    private bool stop;
+
+    protected void Start()
+    {
+        _source = gameObject.AddComponent<AudioSource>();
+    }
+
+    protected void PlayAudio(params AudioClip[] clips)
+    {
+        if (clips == null || (clips.Length == 0)) return;
+        _source.pitch = Random.Range(0.95f, 1.05f);
+        // The integer Random.Range excludes its upper bound, so every index is valid.
+        _source.clip = clips[Random.Range(0, clips.Length)];
+        _source.Play();
+    }
+
+    /// <summary>
+    /// Each call starts another loop. The shared stop flag ends all of them at their next wake.
+    /// </summary>
+    protected void PlayLoopStart(float loopInterval, params AudioClip[] clips)
+    {
+        stop = false;
+        StartCoroutine(_PlayLoop(loopInterval, clips));
+    }
+
+    protected void PlayLoopStop()
+    {
+        _source.Stop();
+        stop = true;
+    }
+
+    private IEnumerator _PlayLoop(float loopInterval, params AudioClip[] clips)
+    {
+        while (!stop)
+        {
+            PlayAudio(clips);
+            yield return new WaitForSeconds(loopInterval);
+        }
+    }
+}
