@@ -1,0 +1,6 @@
+public enum SURFACE
+{
+    Front,
+    Side,
+    Bottom
+}
