@@ -23,10 +23,14 @@ public class LevelClear : MonoBehaviour
             return;
         }
         // While unpaused, shows the end animation whenever the player is within 2 units of Final's
-        // starting position.
+        // starting position, and unlocks the next level's door in the title room.
         if (Vector3.Distance(Player.transform.position, FinalPos) < 2)
         {
             EndAnimation.SetActive(true);
+            if (LevelProgress.Progress < oneLevelSystem.LevelNum)
+            {
+                LevelProgress.Progress = oneLevelSystem.LevelNum;
+            }
         }
     }
 }

@@ -235,6 +235,7 @@ public class Movement : MonoBehaviour
                 }
 
                 WallParticle(axisV);
+                GetComponent<AnimControl>().Animate((int) axisRawH);
 
                 if (axisH > 0) side = 1;
                 if (axisH < 0) side = -1;
@@ -334,6 +335,7 @@ public class Movement : MonoBehaviour
                 }
 
                 WallParticle(axisV);
+                GetComponent<AnimControl>().Animate((int) axisRawH);
 
                 if (axisH > 0) side = 1;
                 if (axisH < 0) side = -1;
