@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +29,18 @@ public static class Start
             Program.Do(line);
         }
     }
+
+    // Starts the game and loads the level of that build index, as its door would.
+    public static void Level(int index, string prefs = "OpeningShowed=1")
+    {
+        Begin(prefs);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(index);
+        Do("wait 0.02");
+    }
+
+    public static Movement Ball(string surface) => GameObject.Find(surface + "/ball").GetComponent<Movement>();
+
+    public static int Bullets => Engine.objects.Count(g => g.name == "Bullet" && g.activeInHierarchy);
 
     public static GameObject Find(string name) => GameObject.Find(name);
 
