@@ -99,8 +99,8 @@ public static partial class Scenes
         book.AddComponent<Book>().scriptName = "Level" + levelNum;
 
         var side = Make("Side", null, 100);
-        Box(side, "Ground", 0, -3, 20, 2);
-        Box(side, "Obstacle", 0, -1.5f, 4, 1);
+        Box(side, "Ground", 0, -1, 20, 2);
+        Box(side, "Obstacle", 0, 3, 4, 2);
         Box(side, "LeftWall", -11, 4, 2, 16);
         Box(side, "RightWall", 11, 4, 2, 16);
         var sideBall = Ball(side, SURFACE.Side, new Vector3(0, 0.5f), ripple);

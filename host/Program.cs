@@ -37,6 +37,10 @@ public static class Program
         if (words.Length > 0 && !Application.quit)
         {
             Command(words[0], words.Skip(1).ToArray());
+            if (Application.quit)
+            {
+                Console.WriteLine("quit");
+            }
         }
     }
 
@@ -82,10 +86,6 @@ public static class Program
         for (var i = 0; i < Math.Round(seconds / Time.deltaTime) && !Application.quit; i++)
         {
             Engine.Frame();
-            if (Application.quit)
-            {
-                Console.WriteLine("quit");
-            }
         }
     }
 
