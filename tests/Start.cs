@@ -15,7 +15,7 @@ public static class Start
 
     public static void Begin(string prefs = "OpeningShowed=1")
     {
-        PlayerPrefs.path = Path.GetTempFileName();
+        PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "shadow-game-test-prefs.txt");
         File.WriteAllText(PlayerPrefs.path, prefs);
         _output = new StringWriter();
         Console.SetOut(_output);

@@ -57,8 +57,6 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public Transform transform;
-        public Vector2 point;
-        public float distance;
     }
 
     public static class Physics2D
@@ -193,7 +191,7 @@ namespace UnityEngine
         private static RaycastHit2D[] CastAll(Vector2 from, Vector2 delta, Vector2 grow, int mask)
         {
             return Colliders(mask).Select(c => (c, t: Cast(from, delta, c, grow))).Where(h => h.t != null).OrderBy(h => h.t)
-                .Select(h => new RaycastHit2D { collider = h.c, transform = h.c.transform, point = from + delta * h.t.Value, distance = delta.magnitude * h.t.Value })
+                .Select(h => new RaycastHit2D { collider = h.c, transform = h.c.transform })
                 .ToArray();
         }
 
@@ -223,7 +221,6 @@ namespace UnityEngine
     {
         public Vector3 point;
         public Transform transform;
-        public float distance;
     }
 
     public static class Physics
@@ -248,7 +245,7 @@ namespace UnityEngine
                 }
                 if (enter <= exit)
                 {
-                    hits.Add(new RaycastHit { point = ray.origin + ray.direction * enter, transform = box.transform, distance = enter });
+                    hits.Add(new RaycastHit { point = ray.origin + ray.direction * enter, transform = box.transform });
                 }
             }
             return hits.ToArray();
