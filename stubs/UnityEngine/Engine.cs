@@ -46,7 +46,7 @@ namespace UnityEngine
             _building = true;
             build(name);
             _building = false;
-            foreach (var g in objects.ToArray())
+            foreach (var g in objects.Where(g => g.transform.parent == null).ToArray())
             {
                 Wake(g);
             }

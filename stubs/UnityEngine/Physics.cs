@@ -73,13 +73,14 @@ namespace UnityEngine
         internal static void Step()
         {
             var all = Colliders();
+            var walls = all.Where(c => !c.isTrigger && !c.body).ToArray();
             foreach (var rb in Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null).ToArray())
             {
                 rb.velocity = (rb.velocity + gravity * rb.gravityScale * Time.deltaTime) * (1 / (1 + rb.drag * Time.deltaTime));
                 rb.transform.position += (Vector3)(rb.velocity * Time.deltaTime);
                 foreach (var own in rb.gameObject.components.OfType<Collider2D>().Where(c => c.enabled && !c.isTrigger))
                 {
-                    foreach (var wall in all.Where(c => !c.isTrigger && !c.body))
+                    foreach (var wall in walls)
                     {
                         if (Push(own.center, own.half, own.circle, wall) is Vector2 push)
                         {
