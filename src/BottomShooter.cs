@@ -31,7 +31,7 @@ public class BottomShooter : MonoBehaviour
         {
             return;
         }
-        transform.rotation = Quaternion.Euler(0, 0, Vector2.SignedAngle(transform.localPosition + offset, player.transform.localPosition) - 90);
+        transform.rotation = Quaternion.Euler(0, 0, Vector2.SignedAngle(Vector2.right, player.transform.localPosition - transform.localPosition - offset) - 90);
         // Rotation tracks the player every step; delay only throttles firing.
         if (Time.time - _lastShoot < delay)
         {

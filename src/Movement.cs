@@ -27,6 +27,7 @@ public class Movement : MonoBehaviour
     private List<Movement> movements;
     public int _pause;
     private Vector2 Pv;
+    private Coroutine _dashWait;
 
     /// <summary>
     /// This is a counter, not a flag. Each true adds one and each false subtracts one, so the
@@ -240,8 +241,8 @@ public class Movement : MonoBehaviour
                 if (axisH > 0) side = 1;
                 if (axisH < 0) side = -1;
 
-                // Only this copy dies here; DieDieDie kills every copy.
-                if (transform.position.y <= DeadLine_pos.y)
+                // Only this copy dies here, once until its rebirth; DieDieDie kills every copy.
+                if (transform.position.y <= DeadLine_pos.y && canFall)
                 {
 
                     Death();
@@ -340,7 +341,7 @@ public class Movement : MonoBehaviour
                 if (axisH > 0) side = 1;
                 if (axisH < 0) side = -1;
 
-                if (transform.position.y <= DeadLine_pos.y)
+                if (transform.position.y <= DeadLine_pos.y && canFall)
                 {
 
                     Death();
@@ -383,8 +384,8 @@ public class Movement : MonoBehaviour
         // The direction is normalized so diagonals are no faster. Input (1,1) at dashSpeed 30
         // gives about (21.2, 21.2).
         rb.velocity += dir.normalized * dashSpeed;
-        StopCoroutine(DashWait());
-        StartCoroutine(DashWait());
+        if (_dashWait != null) StopCoroutine(_dashWait);
+        _dashWait = StartCoroutine(DashWait());
     }
 
     IEnumerator DashWait()
@@ -595,8 +596,8 @@ public class Movement : MonoBehaviour
 
     public void PauseThis()
     {
-        // The velocity is saved so ContinueThis can restore the motion.
-        Pv = rb.velocity;
+        // The velocity is saved on the first pause so ContinueThis can restore the motion.
+        if (!pause) Pv = rb.velocity;
         rb.velocity = Vector2.zero;
         rb.gravityScale = 0;
         GetComponent<CircleCollider2D>().isTrigger = true;

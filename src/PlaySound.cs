@@ -9,6 +9,7 @@ public class PlaySound : MonoBehaviour
 {
     private AudioSource _source;
     private bool stop;
+    private Coroutine _loop;
 
     protected void Start()
     {
@@ -25,18 +26,20 @@ public class PlaySound : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call starts another loop. The shared stop flag ends all of them at their next wake.
+    /// Each call starts another loop. PlayLoopStop ends the latest at once and the shared stop flag
+    /// ends the others at their next wake.
     /// </summary>
     protected void PlayLoopStart(float loopInterval, params AudioClip[] clips)
     {
         stop = false;
-        StartCoroutine(_PlayLoop(loopInterval, clips));
+        _loop = StartCoroutine(_PlayLoop(loopInterval, clips));
     }
 
     protected void PlayLoopStop()
     {
         _source.Stop();
         stop = true;
+        if (_loop != null) StopCoroutine(_loop);
     }
 
     private IEnumerator _PlayLoop(float loopInterval, params AudioClip[] clips)

@@ -115,7 +115,7 @@ public class LevelTests
         Assert.Equal(0, rebirths);
         Start.Do("wait 1.5");
         Assert.Equal(Front.rebir_pos, Front.transform.localPosition);
-        Assert.True(rebirths > 0);
+        Assert.Equal(1, rebirths);
         Assert.True(Front.canMove);
     }
 
@@ -171,7 +171,11 @@ public class LevelTests
         Assert.InRange(bottom.transform.localPosition.y, 2.8f, 3.2f);
         Start.Do("wait 0.1");
         Assert.Equal(1, Start.Bullets);
-        Assert.NotEqual(aim, Start.Find("BottomShooter").transform.rotation);
+        var shooter = Start.Find("BottomShooter").transform;
+        var muzzle = shooter.rotation * new Vector3(0, 1, 0);
+        var toPlayer = (bottom.transform.localPosition - shooter.localPosition).normalized;
+        Assert.Equal(toPlayer.x, muzzle.x, 2);
+        Assert.Equal(toPlayer.y, muzzle.y, 2);
     }
 
     [Fact]
