@@ -26,7 +26,7 @@ public class Movement : MonoBehaviour
     public SURFACE MySurface;
     private List<Movement> movements;
     public int _pause;
-    private Vector2 Pv;
+    private Vector2 pausedVelocity;
     private Coroutine _dashWait;
 
     /// <summary>
@@ -106,7 +106,7 @@ public class Movement : MonoBehaviour
             PauseThis();
         }
 
-        Pv = Vector2.zero;
+        pausedVelocity = Vector2.zero;
     }
 
     // Update is called once per frame
@@ -350,7 +350,7 @@ public class Movement : MonoBehaviour
                 break;
             }
             case SURFACE.Bottom: {
-                ButtonWalk(dir);
+                BottomWalk(dir);
 
                 break;
             }
@@ -543,8 +543,7 @@ public class Movement : MonoBehaviour
     {
 
         // A character on no wall counts as on the left.
-        var particleSide = coll.onRightWall ? 1 : -1;
-        return particleSide;
+        return coll.onRightWall ? 1 : -1;
     }
     
     public void Sk_setWallGrabActive(bool state)
@@ -597,7 +596,7 @@ public class Movement : MonoBehaviour
     public void PauseThis()
     {
         // The velocity is saved on the first pause so ContinueThis can restore the motion.
-        if (!pause) Pv = rb.velocity;
+        if (!pause) pausedVelocity = rb.velocity;
         rb.velocity = Vector2.zero;
         rb.gravityScale = 0;
         GetComponent<CircleCollider2D>().isTrigger = true;
@@ -611,16 +610,16 @@ public class Movement : MonoBehaviour
         // The state is restored only when the counter reaches zero, so nested pauses resume once.
         if (!pause)
         {
-            rb.velocity = Pv;
+            rb.velocity = pausedVelocity;
             rb.gravityScale = 3;
             GetComponent<CircleCollider2D>().isTrigger = false;
         }
     }
 
-    void ButtonWalk(Vector2 V)
+    void BottomWalk(Vector2 dir)
     {
         // The summed axes can push this above speed.
-        rb.velocity = V * speed;
+        rb.velocity = dir * speed;
         rb.gravityScale = 0;
     }
 
@@ -633,51 +632,51 @@ public class Movement : MonoBehaviour
     {
         if (MySurface == SURFACE.Front)
         {
-            foreach (var T in movements)
+            foreach (var movement in movements)
             {
-                if (T.MySurface == SURFACE.Front) continue;
-                if (T.MySurface == SURFACE.Side)
-                    T.transform.localPosition = new Vector2(
-                        T.transform.localPosition.x,
+                if (movement.MySurface == SURFACE.Front) continue;
+                if (movement.MySurface == SURFACE.Side)
+                    movement.transform.localPosition = new Vector2(
+                        movement.transform.localPosition.x,
                         transform.localPosition.y
                     );
-                else if (T.MySurface == SURFACE.Bottom)
-                    T.transform.localPosition = new Vector2(
+                else if (movement.MySurface == SURFACE.Bottom)
+                    movement.transform.localPosition = new Vector2(
                         transform.localPosition.x,
-                        T.transform.localPosition.y
+                        movement.transform.localPosition.y
                     );
             }
         }
         else if (MySurface == SURFACE.Side)
         {
-            foreach (var T in movements)
+            foreach (var movement in movements)
             {
-                if(T.MySurface == SURFACE.Front)
-                    T.transform.localPosition = new Vector2(
-                        T.transform.localPosition.x,
+                if(movement.MySurface == SURFACE.Front)
+                    movement.transform.localPosition = new Vector2(
+                        movement.transform.localPosition.x,
                         transform.localPosition.y
                     );
-                if (T.MySurface == SURFACE.Side) continue;
-                if (T.MySurface == SURFACE.Bottom)
-                    T.transform.localPosition = new Vector2(
-                        T.transform.localPosition.x,
+                if (movement.MySurface == SURFACE.Side) continue;
+                if (movement.MySurface == SURFACE.Bottom)
+                    movement.transform.localPosition = new Vector2(
+                        movement.transform.localPosition.x,
                         -transform.localPosition.x
                     );
             }
         }
         else if (MySurface == SURFACE.Bottom)
         {
-            foreach (var T in movements)
+            foreach (var movement in movements)
             {
-                if (T.MySurface == SURFACE.Front) 
-                    T.transform.localPosition = new Vector2(
+                if (movement.MySurface == SURFACE.Front) 
+                    movement.transform.localPosition = new Vector2(
                         transform.localPosition.x,
-                        T.transform.localPosition.y
+                        movement.transform.localPosition.y
                     );
-                else if (T.MySurface == SURFACE.Side)
-                    T.transform.localPosition = new Vector2(
+                else if (movement.MySurface == SURFACE.Side)
+                    movement.transform.localPosition = new Vector2(
                         -transform.localPosition.y,
-                        T.transform.localPosition.y
+                        movement.transform.localPosition.y
                     );
             }
         }
@@ -687,9 +686,9 @@ public class Movement : MonoBehaviour
     /// </summary>
     public void DieDieDie()
     {
-        foreach (var T in movements)
+        foreach (var movement in movements)
         {
-            T.Death();
+            movement.Death();
         }
     }
 }
