@@ -15,9 +15,7 @@ public class Shooter : MonoBehaviour
     {
         // Inside FixedUpdate, Time.time gives the fixed-step time. At most one shot is fired per
         // delay.
-        var nowTime = Time.time;
-        
-        if (nowTime - _lastShoot < delay) return;
+        if (Time.time - _lastShoot < delay) return;
         
         if (player.GetComponent<Movement>().pause) return;
         
