@@ -71,8 +71,8 @@ public class MenuCharacterControl : MonoBehaviour
         // A clicked target waits in _nextX/_nextZ and is applied only after 0.2 s with no further
         // click. This way the first click of a double click, which returns to the overview, never
         // moves the figure.
-        var nowTime = Time.time - _lastClickTime;
-        if (nowTime > 0.2f)
+        var sinceLastClick = Time.time - _lastClickTime;
+        if (sinceLastClick > 0.2f)
         {
             targetX = _nextX;
             targetZ = _nextZ;
@@ -85,14 +85,14 @@ public class MenuCharacterControl : MonoBehaviour
             _lastClickTime = Time.time + 0.2f;
             _nextX = targetX;
             _nextZ = targetZ;
-            nowTime = 0f;
+            sinceLastClick = 0f;
         }
 
         if (Input.GetMouseButtonDown(0))
         {
             if (nowScene == 1 || nowScene == 2)
             {
-                if (nowTime > 0.2f)
+                if (sinceLastClick > 0.2f)
                 {
                     RaycastHit[] hits = Physics.RaycastAll(Camera.main.ScreenPointToRay(Input.mousePosition));
                 

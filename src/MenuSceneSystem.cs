@@ -24,14 +24,14 @@ public class MenuSceneSystem : MonoBehaviour
     {
         // The gap is measured before this frame's click updates _lastClickTime, so a click within
         // 0.2 s of the previous one counts as a double click.
-        var nowTime = Time.time - _lastClickTime;
+        var sinceLastClick = Time.time - _lastClickTime;
         if (Input.GetMouseButtonDown(0))
         {
             _lastClickTime = Time.time;
         }
         
         if (Input.GetKeyDown(KeyCode.Escape) ||
-            Input.GetMouseButtonDown(0) && nowTime < 0.2f)
+            Input.GetMouseButtonDown(0) && sinceLastClick < 0.2f)
         {
             GetComponent<MenuCharacterControl>().Stop();
             info.text = "点击选择";
@@ -46,7 +46,7 @@ public class MenuSceneSystem : MonoBehaviour
             canvas != null &&
             canvas[0] != null &&
             canvas[0].isDown &&
-            nowTime > 0.2f)
+            sinceLastClick > 0.2f)
         {
             info.text = "单击控制影子。双击返回。";
             iTween.MoveTo(Camera, CameraPos[1], MoveTime);
@@ -58,7 +58,7 @@ public class MenuSceneSystem : MonoBehaviour
             canvas != null && 
             canvas[1] != null &&
             canvas[1].isDown && 
-            nowTime > 0.2f)
+            sinceLastClick > 0.2f)
         {
             info.text = "单击控制影子。双击返回。";
             iTween.MoveTo(Camera, CameraPos[2], MoveTime);
